@@ -1,0 +1,72 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the scene original as a hidden template and plays with a clone, so Restart can rebuild an
+/// intact egg.
+/// </summary>
+public class eggShellDetection : MonoBehaviour
+{
+    public AudioSource Audio;
+    public AudioClip ExplodeClip;
+    bool exploded;
+    public GameObject Cloned;
+	void Start ()
+    {
+        Cloned = null;
+        // Only the original makes a clone, which stops clones from cloning themselves.
+        if (!gameObject.name.Contains("Clone"))
+        {
+            Cloned = (GameObject)Instantiate(gameObject, transform.position, transform.rotation);
+            Cloned.transform.parent = gameObject.transform.parent;
+            Cloned.transform.localScale = gameObject.transform.localScale;
+            gameObject.SetActive(false);
+        }
+    }
+	
+	public void Explode()
+    {
+        // exploded makes the explosion run once until Restart clears it.
+        if (!exploded)
+        {
+            exploded = true;
+            if(Audio == null)
+            {
+                Audio = GameObject.Find("Audio").GetComponent<AudioSource>();
+            }
+            Audio.PlayOneShot(ExplodeClip, 5);
+            Rigidbody[] rBodies = GetComponentsInChildren<Rigidbody>();
+            foreach(Rigidbody rBody in rBodies)
+            {
+                rBody.isKinematic = false;
+                // The force is the egg's world position divided by 100 plus a tiny jitter, so its
+                // direction depends on where the egg sits in the world.
+                rBody.AddForce(new Vector3(transform.position.x + Random.Range(-0.01f,0.01f), transform.position.y + Random.Range(-0.01f, 0.01f), transform.position.z + Random.Range(-0.01f, 0.01f)) / 100);
+
+            }
+            
+        }
+    }
+
+    /// <summary>
+    /// Must be called on the hidden original; it replaces the current clone with a fresh copy.
+    /// </summary>
+    public void Restart()
+    {
+        Destroy(Cloned);
+        Cloned = (GameObject)Instantiate(gameObject, transform.position, transform.rotation);
+        Cloned.transform.parent = gameObject.transform.parent;
+        Cloned.transform.localScale = gameObject.transform.localScale;
+        Cloned.SetActive(true);
+        exploded = false;
+    }
+
+    void OnTriggerEnter(Collider Other)
+    {
+        if(Other.name.Contains("Chicken"))
+        {
+            Explode();
+        }
+    }
+
+    
+}

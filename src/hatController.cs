@@ -1,0 +1,145 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Linq;
+
+/// <summary>
+/// Builds the hat registry from "Hat"-tagged children, loads which hats are owned, and picks random
+/// unowned hats.
+/// </summary>
+public class hatController : MonoBehaviour {
+
+    public wearHat wear;
+    //HatList is the registry
+    public List<GameObject> HatList = new List<GameObject>();
+    //HatListClass is also a registry for a script
+    public List<Hat> HatListClass = new List<Hat>();
+    //available hats for permenent list.
+    public List<bool> AvailableHats = new List<bool>();
+	
+    //Adds hats to registry
+    private void ImportBoughtHats()
+    {
+        // Pads the saved list with false so hats added since the last save count as not owned and
+        // the index below stays in range.
+        for (int i = AvailableHats.Count; i < HatListClass.Count; i++)
+        {
+            AvailableHats.Add(false);
+        }
+        int V = 0;
+        foreach (Hat _Hat in HatListClass)
+        {
+            _Hat.Bought = AvailableHats[V];
+            V++;
+        }
+    }
+
+    //Saves hats
+    public void savehats()
+    {
+        int i = 0;
+        foreach (Hat _Hat in HatListClass)
+        {
+            AvailableHats[i] = _Hat.Bought;
+            i++;
+        }
+        gameControllerScript.GlobalSave_Record.EnabledHatList = new List<bool>(AvailableHats);
+    }
+
+    void Awake()
+    {
+    }
+
+	void Start () {
+
+        // The death copy and the remains must not build a second registry or put a hat on again.
+        if (transform.root.name.Contains("Clone") || transform.root.tag == "DeadHolder")
+        { Destroy(this); return; }
+
+        List<GameObject> HatListDump = new List<GameObject>();
+        Transform[] Children = gameObject.GetComponentsInChildren<Transform>(true);
+        foreach (var b in Children)
+	    {
+            if (b != null)
+                if (b.gameObject != null)
+                    if (b.tag == "Hat")
+                    {
+                        HatListDump.Add(b.gameObject);
+                    }
+	    }
+
+        // myIndex matches the hat's place in HatList and in the saved lists.
+        int ind = 0;
+        foreach (GameObject _List in HatListDump)
+        {
+            HatList.Add(_List);
+            Hat hatClass = _List.GetComponent<Hat>();
+            hatClass.myIndex = ind;
+            HatListClass.Add(hatClass);
+            ind++;
+        }
+
+        ImportBoughtHats();
+
+        // A saved HatIndex of -1 means no hat is worn.
+        if (gameControllerScript.GlobalSave_Record.HatIndex > -1)
+        {
+            wear.PutOnHat(HatList[gameControllerScript.GlobalSave_Record.HatIndex]);
+        }
+    }
+
+    //This handles the random loot.
+    public GameObject GetRandomHat()
+    {
+        List<int> Hatlist = new List<int>();
+
+        int c = 0;
+
+        foreach (GameObject Hatz in HatList)
+        {
+            Hat H = Hatz.GetComponent<Hat>();
+            //If hat isnt bought will be put in list
+            if (H.Bought == false)
+            {
+                if (H.chance > 0)
+                {
+                    // Only unowned hats with a chance above zero can be drawn.
+                    Hatlist.Add(c);
+                }
+            }
+            c++;
+        }
+
+        int chance = 0;
+        int randChance = 0;
+
+
+        if (Hatlist.Count > 0)
+        {
+           
+            for (int i = 0;i < Hatlist.Count; i++)
+            {
+            // Weights are chance*100 as integers; chances 0.5 and 0.25 give a total of 75 and a
+            // roll in 0..74.
+            randChance = randChance + System.Convert.ToInt32( HatListClass[Hatlist[i]].chance *100);
+            }
+            int number = Random.Range(0, randChance);
+            
+            for (int i = Hatlist.Count-1; i >= 0; i--)
+            {
+                if (randChance <= number)
+                {
+                    chance = i;
+                    break;
+                }
+                else
+                {
+                    randChance = randChance - System.Convert.ToInt32( HatListClass[Hatlist[i]].chance *100);
+                }
+            }
+            return (HatList[Hatlist[chance]]);
+        }
+
+        return null;
+    }
+}
