@@ -36,5 +36,7 @@ public class bombHatExplode : MonoBehaviour
         // The short delay lets the sound start just before the explosion object appears.
         yield return new WaitForSeconds(.05f);
         Explosion.SetActive(true);
+        Explosion.GetComponent<ExplosionPhysicsForce>().Explode();
+        Explosion.GetComponent<ParticleSystemMultiplier>().Explode();
     }
 }

@@ -14,6 +14,7 @@ public class coinDispenserController : MonoBehaviour
     void Start()
     {
         Anim  = GetComponent<Animator>();
+        StartCoroutine(DispenseCoins());
     }
 
     /// <summary>

@@ -79,6 +79,7 @@ public class hatController : MonoBehaviour {
             ind++;
         }
 
+        AvailableHats = new List<bool>(gameControllerScript.GlobalSave_Record.EnabledHatList);
         ImportBoughtHats();
 
         // A saved HatIndex of -1 means no hat is worn.
@@ -125,16 +126,15 @@ public class hatController : MonoBehaviour {
             }
             int number = Random.Range(0, randChance);
             
+            // From the last hat down, each hat's weight is taken off the total first, so a roll
+            // lands on the hat whose band holds it: with 50 and 25, 50..74 gives the second hat.
             for (int i = Hatlist.Count-1; i >= 0; i--)
             {
+                randChance = randChance - System.Convert.ToInt32( HatListClass[Hatlist[i]].chance *100);
                 if (randChance <= number)
                 {
                     chance = i;
                     break;
-                }
-                else
-                {
-                    randChance = randChance - System.Convert.ToInt32( HatListClass[Hatlist[i]].chance *100);
                 }
             }
             return (HatList[Hatlist[chance]]);

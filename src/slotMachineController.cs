@@ -169,9 +169,10 @@ public class slotMachineController : MonoBehaviour
 
         if (HatToWinGO != null)
         {
-            // Next(0,100) gives 0 to 99, so winChance 5 means a 5 percent chance.
+            // Next(0,100) gives 0 to 99, so winChance 5 means a 5 percent chance; setWinNextRound
+            // forces the win.
             int rnd = Rnd.Next(0, 100);
-            if (rnd < winChance)
+            if (winThisRound || rnd < winChance)
             {
                 winThisRound = true;
                 HatToWin = HatToWinGO.GetComponent<Hat>();
@@ -229,11 +230,8 @@ public class slotMachineController : MonoBehaviour
                 HatToWin = null;
                 Anim.SetTrigger("MoveArm");
                 Audio.PlayOneShot(BanditPull);
-                // Skips the roll when a win is already forced, keeping the chosen hat.
-                if (!winThisRound)
-                {
-                    setWin();
-                }
+                // A forced win still picks its hat here; setWin keeps it a win.
+                setWin();
                 
                 stageBefore = stage;
                 Audio.PlayOneShot(Spin);
