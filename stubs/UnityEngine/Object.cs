@@ -71,8 +71,14 @@ namespace UnityEngine
                     b.StopAllCoroutines();
         }
 
+        /// <summary>
+        /// Adds the components that the type requires first, when the object lacks them.
+        /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
+            foreach (RequireComponent required in typeof(T).GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(required.requiredComponent) == null)
+                    Attach((Component)Activator.CreateInstance(required.requiredComponent));
             T component = new T();
             Attach(component);
             Host.Awake(this);
@@ -225,6 +231,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public RequireComponent(Type requiredComponent) { }
+        internal readonly Type requiredComponent;
+
+        public RequireComponent(Type requiredComponent) => this.requiredComponent = requiredComponent;
     }
 }
