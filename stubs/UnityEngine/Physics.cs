@@ -250,12 +250,13 @@ namespace UnityEngine
 
             // A pair is tested when one side has a body; a collision also needs one body that is not kinematic.
             Collider[] all = Colliders();
+            Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
             HashSet<(Collider, Collider, bool)> now = new HashSet<(Collider, Collider, bool)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    Rigidbody bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    Rigidbody bodyA = bodies[i], bodyB = bodies[j];
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (bodyA == bodyB || !trigger && !(bodyA && !bodyA.isKinematic || bodyB && !bodyB.isKinematic))
                         continue;
