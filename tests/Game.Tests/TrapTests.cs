@@ -155,7 +155,8 @@ public class TrapTests : GameTest
         chicken.transform.position = food.transform.position;
         Host.Run(1);
         Assert.Equal(0.5f, body.radius);
-        Assert.InRange(chicken.transform.localScale.x, 1.08f, 1.12f);
+        // 10 % a second, compounded each fixed step: x1.105 within a step.
+        Assert.Equal(1.105f, chicken.transform.localScale.x, 0.003f);
         Assert.True(food.foodSys.isPlaying);
         Assert.Equal(comb.transform.position, food.foodSys.transform.position);
         chicken.transform.position = water.transform.position;
