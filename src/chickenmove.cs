@@ -366,6 +366,7 @@ public class chickenmove : MonoBehaviour
 		else if (deathCause == "Stomper") {
 				//Gameobjects from player
 				gameObject.GetComponent<SphereCollider> ().enabled = false;
+				gameObject.GetComponent<chickenmove> ().enabled = false;
 				gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 				// A stomp flattens the body: it becomes kinematic, gets parented to the stomper,
 				// and is scaled to 4x width and half height.

@@ -18,7 +18,8 @@ public class DeathTests : GameTest
         GameObject egg = chicken.eggScript.Cloned;
         Host.Hold(KeyCode.Space);
         Host.Run(0.5f);
-        Host.Release(KeyCode.Space);
+        if (cause != "Stomper")
+            Host.Release(KeyCode.Space);
 
         Vector3 at = chicken.transform.position;
         if (cause == "Fire")
@@ -40,9 +41,15 @@ public class DeathTests : GameTest
                 Assert.True(pieces[0].GetComponentInChildren<ParticleSystem>().isPlaying);
                 break;
             case "Stomper":
+                // A stomp during a flap: the flattened copy stays put and cracks no egg.
                 Assert.Empty(pieces);
+                AudioSource audio = GameObject.Find("Audio").GetComponent<AudioSource>();
+                int sounds = audio.played.Count;
+                Host.Run(1);
                 Transform flat = GameObject.Find("Bot(dat)").GetComponentInChildren<chickenmove>().transform;
                 Assert.Equal(new Vector3(4, 0.5f, 4), flat.localScale);
+                Assert.True(flat.GetComponent<Rigidbody>().isKinematic);
+                Assert.Equal(sounds, audio.played.Count);
                 break;
             default:
                 Assert.Equal(new[] { "Body", "Head", "TopHat(Clone)" }, pieces.Select(p => p.name).OrderBy(n => n));
