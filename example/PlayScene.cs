@@ -85,6 +85,8 @@ public static class PlayScene
         topHat.Name = "Top Hat";
         topHat.chance = 0.5f;
         Add<MeshRenderer>("Top Hat", topHat.transform.position, topHat.transform).tag = "NoDie";
+        // A hat that is not worn is hidden; wearHat shows the one put on.
+        topHat.gameObject.SetActive(false);
 
         clearSight sight = Add<clearSight>("Main Camera", new Vector3(0, 2.5f, -10));
         sight.tag = "MainCamera";

@@ -73,9 +73,10 @@ public class hatShelfScript : MonoBehaviour
             Hat h = obj.GetComponent<Hat>();
             GameObject Hatmesh = null;
 
-            // GetComponentsInChildren includes the root, and every matching descendant is cloned,
-            // so several NoDie parts leave stray copies; only the last one is kept.
-            foreach (Transform t in obj.GetComponentsInChildren<Transform>()) {
+            // GetComponentsInChildren(true) includes the root and the children of a hidden hat, and
+            // every matching descendant is cloned, so several NoDie parts leave stray copies; only
+            // the last one is kept.
+            foreach (Transform t in obj.GetComponentsInChildren<Transform>(true)) {
                 if (t.tag == "NoDie") {
                     Hatmesh = t.gameObject;
                     Hatmesh = Instantiate(Hatmesh);

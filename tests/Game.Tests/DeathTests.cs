@@ -14,7 +14,7 @@ public class DeathTests : GameTest
     {
         chickenmove chicken = PlayScene.Build();
         Host.Step();
-        chicken.hatScript.PutOnHat(GameObject.Find("TopHat"));
+        chicken.hatScript.PutOnHat(chicken.hatScript.GetComponent<hatController>().HatList[0]);
         GameObject egg = chicken.eggScript.Cloned;
         Host.Hold(KeyCode.Space);
         Host.Run(0.5f);

@@ -5,7 +5,8 @@ using Xunit;
 
 public class HatTests : GameTest
 {
-    // A hat on the play scene's hat holder, beside its Top Hat, with a "NoDie" mesh of the same name.
+    // A hidden hat on the play scene's hat holder, beside its Top Hat, with a "NoDie" mesh of the
+    // same name.
     static Hat AddHat(chickenmove chicken, string name, float chance)
     {
         Transform holder = chicken.hatScript.transform;
@@ -14,8 +15,12 @@ public class HatTests : GameTest
         hat.Name = name;
         hat.chance = chance;
         Add<MeshRenderer>(name, holder.position, hat.transform).tag = "NoDie";
+        hat.gameObject.SetActive(false);
         return hat;
     }
+
+    static string[] Shown(chickenmove chicken) =>
+        chicken.hatScript.GetComponentsInChildren<Hat>().Select(h => h.name).ToArray();
 
     static hatShelfScript Shelf(chickenmove chicken)
     {
@@ -42,13 +47,17 @@ public class HatTests : GameTest
         chickenmove chicken = PlayScene.Build();
         Hat crown = AddHat(chicken, "Crown", 0.25f);
         Host.Step();
+        Assert.Empty(Shown(chicken));
         crown.Bought = true;
+        chicken.hatScript.PutOnHat(chicken.hatScript.GetComponent<hatController>().HatList[0]);
         chicken.hatScript.PutOnHat(crown.gameObject);
+        Assert.Equal(new[] { "Crown" }, Shown(chicken));
 
         Host.Reset();
         chicken = PlayScene.Build();
         AddHat(chicken, "Crown", 0.25f);
         Host.Step();
+        Assert.Equal(new[] { "Crown" }, Shown(chicken));
         Assert.Equal("Crown", chicken.hatScript.CurrentHat.name);
         Assert.True(chicken.hatScript.CurrentHat.GetComponent<Hat>().Bought);
     }
@@ -90,7 +99,7 @@ public class HatTests : GameTest
 
         give9gaghatscript gag = Add<give9gaghatscript>("GagTrigger", new Vector3(10, 0, 0));
         Trigger(gag, 2);
-        gag.gaghat = GameObject.Find("TopHat");
+        gag.gaghat = shelf.hatContScript.HatList[0];
         gag.A = Notice();
         gag.w = chicken.hatScript;
         gag.HatShelfScr = shelf;
@@ -186,8 +195,17 @@ public class HatTests : GameTest
         rocket.ChickenScript = chicken;
         rocket.Rocket = Add<Transform>("Rocket", bomb.transform.position, bomb.transform).gameObject;
         Host.Step();
-        chicken.hatScript.PutOnHat(bomb.gameObject);
 
+        // A death wearing another hat scatters that hat's copy alone and leaves the bomb be.
+        chicken.hatScript.PutOnHat(chicken.hatScript.GetComponent<hatController>().HatList[0]);
+        chicken.Die("Normal");
+        Host.Run(0.2f);
+        Assert.Equal(new[] { "Body", "Head", "TopHat(Clone)" },
+            GameObject.Find("DEADHOLDER").GetComponentsInChildren<Rigidbody>().Select(p => p.name).OrderBy(n => n));
+        Assert.Null(GameObject.Find("Explosion"));
+        Host.Run(2.5f);
+
+        chicken.hatScript.PutOnHat(bomb.gameObject);
         chicken.Die("Normal");
         Host.Run(0.2f);
         GameObject dead = GameObject.Find("DEADHOLDER");
