@@ -217,13 +217,6 @@ public class slotMachineController : MonoBehaviour
                     return;
 
                 }
-                gameControllerScript.Money = money;
-                gameControllerScript.GlobalSave_Money.myMoney = gameControllerScript.Money;
-
-                SaveLoadMoney MoneySAve = new SaveLoadMoney();
-                // Deducted money is saved immediately, before the spin result is known.
-                MoneySAve.Save("savem.xml", gameControllerScript.GlobalSave_Money);
-
                 waitTimer = 3f;
                 System.Random Rnd = new System.Random();
                 print("StartTurn");
@@ -232,6 +225,16 @@ public class slotMachineController : MonoBehaviour
                 Audio.PlayOneShot(BanditPull);
                 // A forced win still picks its hat here; setWin keeps it a win.
                 setWin();
+                // With every hat owned setWin has stopped the machine, and nothing is charged.
+                if (stage == -2)
+                    return;
+
+                gameControllerScript.Money = money;
+                gameControllerScript.GlobalSave_Money.myMoney = gameControllerScript.Money;
+
+                SaveLoadMoney MoneySAve = new SaveLoadMoney();
+                // Deducted money is saved immediately, before the reels stop.
+                MoneySAve.Save("savem.xml", gameControllerScript.GlobalSave_Money);
                 
                 stageBefore = stage;
                 Audio.PlayOneShot(Spin);
@@ -409,7 +412,9 @@ public class slotMachineController : MonoBehaviour
     IEnumerator waitforRestart(float seconds)
     {
         yield return new WaitForSeconds(seconds);
-        stage = -1;
+        // Only a machine still at its end stage goes idle; a spin paid for after the dispense runs on.
+        if (stage == 3)
+            stage = -1;
     }
 
     public void setWinChance()
@@ -451,7 +456,7 @@ public class slotMachineController : MonoBehaviour
         HatShelfScr.Open(HatToWin.myIndex);
         print("dispensing");
         StartCoroutine(waitForDispense());
-        // The 4 s restart and the 3 s dispense both end at stage -1.
+        // The 3 s dispense ends at stage -1; the 4 s restart does too if the machine is still at stage 3.
         StartCoroutine(waitforRestart(4f));
 
     }

@@ -133,14 +133,14 @@ public class HatTests : GameTest
         chicken.hatScript.DispensePoint = Add<Transform>("DispensePoint", new Vector3(-5, 0, -8));
         slotButtonController button = Button<slotButtonController>("SlotButton", new Vector3(0, 0.5f, 3));
         button.Slot = slot;
-        gameControllerScript.Money = 160;
+        gameControllerScript.Money = 310;
         Host.Run(1);
 
         slot.setWinNextRound();
         Visit(chicken, button.transform.position);
-        Host.Run(10);
-        Assert.Equal(10, gameControllerScript.Money);
-        Assert.Equal(10, new SaveLoadMoney().Load<MoneyRecord>("savem.xml").myMoney);
+        Host.Run(9.5f);
+        Assert.Equal(160, gameControllerScript.Money);
+        Assert.Equal(160, new SaveLoadMoney().Load<MoneyRecord>("savem.xml").myMoney);
         Hat won = shelf.hatContScript.HatListClass.Single(h => h.Bought);
         Assert.True(new SaveLoad().Load<Record>("save.xml").EnabledHatList[won.myIndex]);
         Assert.Equal("New hat: " + won.Name + "!", slot.A.NoticeText.text);
@@ -150,6 +150,15 @@ public class HatTests : GameTest
         Assert.Equal(chicken.hatScript.DispensePoint.position, dropped.transform.position);
         Assert.Equal(won.myIndex, dropped.GetComponent<putOnColision>().myIndex);
         Assert.Equal(-1, slot.stage);
+
+        // A pull after the dispense, before the win's restart is due, spins on to its end.
+        slot.winChance = 0;
+        slot.ButtonClick();
+        Host.Run(1);
+        Assert.Equal(0, slot.stage);
+        Host.Run(6);
+        Assert.Equal(-1, slot.stage);
+        Assert.Equal(10, gameControllerScript.Money);
 
         slot.ButtonClick();
         Host.Step(2);
@@ -162,6 +171,7 @@ public class HatTests : GameTest
         slot.ButtonClick();
         Host.Step(2);
         Assert.True(slot == null);
+        Assert.Equal(150, gameControllerScript.Money);
     }
 
     [Fact]
