@@ -24,7 +24,8 @@ public class holeModuleScript : MonoBehaviour
         // 14 = 6, centred at 17.
         TopCube.transform.localScale = new Vector3(TopCube.transform.localScale.x, totalHeight - (holePosx + holeSize), TopCube.transform.localScale.z);
         TopCube.transform.position = new Vector3(TopCube.transform.position.x, (holePosx + holeSize) + ((totalHeight - (holePosx + holeSize))/2), TopCube.transform.position.z);
-        BottomCube.transform.localScale = new Vector3(BottomCube.transform.localScale.x, holePosx + holeSize, BottomCube.transform.localScale.z);
+        // The bottom cube fills from 0 to the hole bottom; with holePosx 10 its height is 6, centred at 3.
+        BottomCube.transform.localScale = new Vector3(BottomCube.transform.localScale.x, holePosx - holeSize, BottomCube.transform.localScale.z);
         BottomCube.transform.position = new Vector3(BottomCube.transform.position.x, (holePosx - holeSize)/2, BottomCube.transform.position.z);
         
     }

@@ -214,7 +214,8 @@ public class TrapTests : GameTest
         Assert.True(Quaternion.Angle(leader.transform.rotation, follower.transform.rotation) < 1);
         Assert.Equal(-9.5f, proHat.HitPoint.transform.position.x, 3);
         Assert.Equal(20, top.position.y + top.localScale.y / 2, 3);
-        Assert.Equal(4, top.position.y - top.localScale.y / 2 - (bottom.position.y + bottom.localScale.y / 2), 3);
+        Assert.Equal(0, bottom.position.y - bottom.localScale.y / 2, 3);
+        Assert.Equal(8, top.position.y - top.localScale.y / 2 - (bottom.position.y + bottom.localScale.y / 2), 3);
     }
 
     [Fact]
