@@ -38,9 +38,8 @@ public class eggShellDetection : MonoBehaviour
             foreach(Rigidbody rBody in rBodies)
             {
                 rBody.isKinematic = false;
-                // The force is the egg's world position divided by 100 plus a tiny jitter, so its
-                // direction depends on where the egg sits in the world.
-                rBody.AddForce(new Vector3(transform.position.x + Random.Range(-0.01f,0.01f), transform.position.y + Random.Range(-0.01f, 0.01f), transform.position.z + Random.Range(-0.01f, 0.01f)) / 100);
+                // Each shard is pushed away from the egg's centre, divided by 100, plus a tiny jitter.
+                rBody.AddForce(new Vector3(rBody.transform.position.x - transform.position.x + Random.Range(-0.01f,0.01f), rBody.transform.position.y - transform.position.y + Random.Range(-0.01f, 0.01f), rBody.transform.position.z - transform.position.z + Random.Range(-0.01f, 0.01f)) / 100);
 
             }
             

@@ -48,9 +48,9 @@ public class fireController : MonoBehaviour
         yield return new WaitForSeconds(3.5f);
         Fire.SetActive(false);
         counter++;
-        // The first flame to go out rearms the trigger, about 3.5 s after start, even while later
-        // flames still burn.
-        triggered = false;
+        // The fifth flame to go out, the last of a sequence, rearms the trigger.
+        if (counter % 5 == 0)
+            triggered = false;
     }
 
     /// <summary>

@@ -273,11 +273,8 @@ public class hatShelfScript : MonoBehaviour
 
         rotateThis rotThis = hatObject.AddComponent<rotateThis>();
 
-        // A new System.Random seeded from the clock on each call can give several hats the same
-        // speed within one frame.
-        System.Random randomNumber;
-        randomNumber = new System.Random();
-        rotThis.speed = randomNumber.Next(20, 100);
+        // One shared generator, so hats placed in the same frame still get their own speeds.
+        rotThis.speed = UnityEngine.Random.Range(20, 100);
 
 
         if (hatObject.tag == "MoveDown") {

@@ -20,11 +20,9 @@ public class proHatScript : MonoBehaviour
 
         RaycastHit hit;
 
-        // The result is not checked; on a miss hit.point is zero, so HitPoint jumps to the world
-        // origin.
-        Physics.Raycast(transform.position, Vector3.left, out hit, 30);
-
-        HitPoint.transform.position = hit.point;
+        // On a miss HitPoint stays where it was.
+        if (Physics.Raycast(transform.position, Vector3.left, out hit, 30))
+            HitPoint.transform.position = hit.point;
 
     }
 }

@@ -53,9 +53,8 @@ public class toiletModuleController : MonoBehaviour
 
         Turd.GetComponent<Rigidbody>().isKinematic = true;
 
-        // An all-zero quaternion is not a valid rotation; Unity's resulting orientation is not set
-        // by this code.
-        Turd.transform.rotation = new Quaternion(0, 0, 0, 0);
+        // The landed turd settles upright.
+        Turd.transform.rotation = Quaternion.identity;
 
         Turd.GetComponent<SphereCollider>().enabled = false;
  

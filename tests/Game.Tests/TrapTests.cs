@@ -57,7 +57,7 @@ public class TrapTests : GameTest
     }
 
     [Fact]
-    public void TheFlamethrowersLightInTurnOnceInPlaceAndTheTrapRearmsWhenTheFirstGoesOut()
+    public void TheFlamethrowersLightInTurnOnceInPlaceAndTheTrapRearmsWhenTheLastGoesOut()
     {
         fireController fire = Add<fireController>("Fire", new Vector3(0, 0, -10));
         fire.Audio = fire.gameObject.AddComponent<AudioSource>();
@@ -72,8 +72,10 @@ public class TrapTests : GameTest
         Host.Run(1);
         Assert.All(fire.FlameThrowers, flame => Assert.True(flame.activeSelf));
         Assert.Equal(5, fire.Audio.played.Count);
-        // Still in place when the first flame goes out, the trap fires again.
+        // Still in place, the trap fires again once the last flame is out.
         Host.Run(1.6f);
+        Assert.Equal(5, fire.Audio.played.Count);
+        Host.Run(2);
         Assert.Equal(6, fire.Audio.played.Count);
     }
 
