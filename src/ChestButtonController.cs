@@ -119,7 +119,7 @@ public class ChestButtonController : MonoBehaviour {
         Explode();
         yield return new WaitForSeconds(0.5f);
 
-        GameObject InstCookie = (GameObject)Instantiate(Cookie);
+        GameObject InstCookie = Instantiate(Cookie);
 
         InstCookie.SetActive(true);
         InstCookie.transform.parent = Cookie.transform.parent;

@@ -13,8 +13,8 @@ public class RestorePurchasesButton : MonoBehaviour
 	private bool onButton;
 	void Start () 
 	{
-		ButtonAnim = (Animator)GetComponent (typeof(Animator));
-		Audio = (AudioSource)GetComponent (typeof(AudioSource));
+		ButtonAnim = GetComponent<Animator> ();
+		Audio = GetComponent<AudioSource> ();
 	}
 	// Update is called once per frame
 	void Update () 

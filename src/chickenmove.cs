@@ -322,7 +322,7 @@ public class chickenmove : MonoBehaviour
 		// The original is told apart from its copy by the "Clone" that Instantiate adds to the
 		// name.
 		if(this.gameObject.name.Contains("Clone") == false){
-			GameObject obj = (GameObject)Instantiate (this.gameObject);
+			GameObject obj = Instantiate (this.gameObject);
 			
 			this.gameObject.SetActive(false);
 			    // The copy carries died = true from the original, so it must be cleared or the
@@ -383,7 +383,7 @@ public class chickenmove : MonoBehaviour
                 HatGameObject.SetActive(true);
                 // The hat is copied so the worn hat stays on the hidden original; the copy's
                 // collider is centred on its "NoDie" child when it has one.
-                GameObject Hatobject = Instantiate(HatGameObject, HatGameObject.transform.position, HatGameObject.transform.rotation) as GameObject;
+                GameObject Hatobject = Instantiate(HatGameObject, HatGameObject.transform.position, HatGameObject.transform.rotation);
                 var BC = Hatobject.gameObject.AddComponent<BoxCollider>();
                 foreach (Transform NIM in Hatobject.GetComponentInChildren<Transform>())
                 {

@@ -25,7 +25,7 @@ public class coinDispenserController : MonoBehaviour
 
         yield return new WaitForSeconds(dispenseSpeed);
 
-        GameObject coininst = Instantiate(Coin, Coin.transform.position, Coin.transform.rotation) as GameObject;
+        GameObject coininst = Instantiate(Coin, Coin.transform.position, Coin.transform.rotation);
         coininst.GetComponent<Rigidbody>().AddForce(new Vector3(1, 0, 0));
         dispenseAmount -= 1;
         Anim.SetTrigger("DispCoin");

@@ -16,7 +16,7 @@ public class eggShellDetection : MonoBehaviour
         // Only the original makes a clone, which stops clones from cloning themselves.
         if (!gameObject.name.Contains("Clone"))
         {
-            Cloned = (GameObject)Instantiate(gameObject, transform.position, transform.rotation);
+            Cloned = Instantiate(gameObject, transform.position, transform.rotation);
             Cloned.transform.parent = gameObject.transform.parent;
             Cloned.transform.localScale = gameObject.transform.localScale;
             gameObject.SetActive(false);
@@ -52,7 +52,7 @@ public class eggShellDetection : MonoBehaviour
     public void Restart()
     {
         Destroy(Cloned);
-        Cloned = (GameObject)Instantiate(gameObject, transform.position, transform.rotation);
+        Cloned = Instantiate(gameObject, transform.position, transform.rotation);
         Cloned.transform.parent = gameObject.transform.parent;
         Cloned.transform.localScale = gameObject.transform.localScale;
         Cloned.SetActive(true);

@@ -159,7 +159,7 @@ public class hatShelfScript : MonoBehaviour
 
 
 
-            GameObject splittedMesh = Instantiate(splitter, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z + i * horDist) , splitter.transform.localRotation) as GameObject;
+            GameObject splittedMesh = Instantiate(splitter, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z + i * horDist) , splitter.transform.localRotation);
             splittedMesh.transform.position += new Vector3(0,totalHeight/2-horizontalSplitterHeight,0);
             
             if(i < horizontalHatsCount) {
@@ -179,7 +179,7 @@ public class hatShelfScript : MonoBehaviour
 
             // The horizontal boards get turned 90° about z and stretched to totalWidth, centred at
             // half the width.
-            GameObject splittedMesh = Instantiate(splitter, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + i * vertDist, gameObject.transform.position.z), splitter.transform.localRotation) as GameObject;
+            GameObject splittedMesh = Instantiate(splitter, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + i * vertDist, gameObject.transform.position.z), splitter.transform.localRotation);
 
             splittedMesh.transform.Rotate(new Vector3(0, 0, 90));
 
