@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// onClick only reads the hat count and creates a generator.
+/// onClick only reads the hat count.
 /// </summary>
 public class TestButtonPutOnHat : MonoBehaviour
 {
@@ -21,7 +21,6 @@ public class TestButtonPutOnHat : MonoBehaviour
     public void onClick()
     {
         int count = HatController.HatList.Count;
-        System.Random rnd = new System.Random();
         
     }
 

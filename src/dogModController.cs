@@ -29,8 +29,6 @@ public class dogModController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float ConstFløød = cancerfloat;
-
         if (chickenScript.invertSteering) {
 
             dazedSystem.gameObject.transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * 50, Space.Self);
@@ -38,7 +36,7 @@ public class dogModController : MonoBehaviour
 
             // Example: a bark at currentMaxDistance 120 stays in effect until the distance is 70
             // or less.
-            if (Score.currentMaxDistance <= ConstFløød -50) {
+            if (Score.currentMaxDistance <= cancerfloat -50) {
                 StopInvert();
             }
         }

@@ -42,7 +42,7 @@ public class foodScript : MonoBehaviour {
 
             // Grows by 10% of the current scale per second, which compounds, so the growth speeds
             // up as the object gets bigger.
-            Other.gameObject.transform.localScale +=  new Vector3(Other.transform.localScale.x, Other.transform.localScale.y, Other.transform.localScale.z)  * Time.deltaTime * 0.1f;
+            Other.gameObject.transform.localScale += Other.transform.localScale * Time.deltaTime * 0.1f;
 
         }
         else {

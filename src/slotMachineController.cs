@@ -218,7 +218,6 @@ public class slotMachineController : MonoBehaviour
 
                 }
                 waitTimer = 3f;
-                System.Random Rnd = new System.Random();
                 print("StartTurn");
                 HatToWin = null;
                 Anim.SetTrigger("MoveArm");
@@ -489,7 +488,6 @@ public class slotMachineController : MonoBehaviour
         yield return new WaitForSeconds(seconds);
         Fireworks.Play();
         Audio.PlayOneShot(Firework);
-        Animator Anim = GetComponent<Animator>();
 
     }
 
