@@ -25,7 +25,7 @@ public class dogModController : MonoBehaviour
     /// <summary>
     /// Static, so every dog shares one reference distance and the last bark wins.
     /// </summary>
-    public static float cancerfloat = 1;
+    public static float barkDistance = 1;
     // Update is called once per frame
     void Update()
     {
@@ -36,7 +36,7 @@ public class dogModController : MonoBehaviour
 
             // Example: a bark at currentMaxDistance 120 stays in effect until the distance is 70
             // or less.
-            if (Score.currentMaxDistance <= cancerfloat -50) {
+            if (Score.currentMaxDistance <= barkDistance -50) {
                 StopInvert();
             }
         }
@@ -70,7 +70,7 @@ public class dogModController : MonoBehaviour
 
         // The reference distance is refreshed even when the steering is already inverted, so
         // barking again moves the end point.
-        cancerfloat = Score.currentMaxDistance;
+        barkDistance = Score.currentMaxDistance;
 
         if (chickenScript == null)
         {

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Serialization;
 
 /// <summary>
 /// Variant of the dog module with no sound and no pitch change; it undoes the inversion once the
@@ -16,7 +17,8 @@ public class dogModuleController : MonoBehaviour
 
     public scoreCounter Score;
 
-    public double cancerfloat = 1;
+    [FormerlySerializedAs("cancerfloat")]
+    public double barkDistance = 1;
 
     // Start is called before the first frame update
     void Start()
@@ -35,9 +37,9 @@ public class dogModuleController : MonoBehaviour
 
 
             // Example: a bark at 80 holds the inversion until currentMaxDistance is 70 or less.
-            if (Score.currentMaxDistance <= cancerfloat - 10) {
+            if (Score.currentMaxDistance <= barkDistance - 10) {
                 print(Score.currentMaxDistance);
-                print((cancerfloat - 10));
+                print((barkDistance - 10));
                 StopInvert();
             }
         }
@@ -62,7 +64,7 @@ public class dogModuleController : MonoBehaviour
 
         // Score and chickenScript must be set in the inspector; unlike the other dog, this one has
         // no lookup fallback.
-        cancerfloat = Score.currentMaxDistance;
+        barkDistance = Score.currentMaxDistance;
 
         if (chickenScript.invertSteering)
             return;

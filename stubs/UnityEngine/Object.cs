@@ -235,3 +235,13 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) => this.requiredComponent = requiredComponent;
     }
 }
+
+namespace UnityEngine.Serialization
+{
+    // Names a field's earlier name, under which saved scenes still hold its value.
+    [AttributeUsage(AttributeTargets.Field)]
+    public class FormerlySerializedAsAttribute : Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName) { }
+    }
+}
