@@ -385,11 +385,11 @@ public class chickenmove : MonoBehaviour
                 // collider is centred on its "NoDie" child when it has one.
                 GameObject Hatobject = Instantiate(HatGameObject, HatGameObject.transform.position, HatGameObject.transform.rotation);
                 var BC = Hatobject.gameObject.AddComponent<BoxCollider>();
-                foreach (Transform NIM in Hatobject.GetComponentInChildren<Transform>())
+                foreach (Transform child in Hatobject.GetComponentInChildren<Transform>())
                 {
-                    if (NIM.tag == "NoDie")
+                    if (child.tag == "NoDie")
                     {
-                        BC.center = NIM.localPosition;
+                        BC.center = child.localPosition;
                         break;
 
                     }

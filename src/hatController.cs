@@ -70,10 +70,10 @@ public class hatController : MonoBehaviour {
 
         // myIndex matches the hat's place in HatList and in the saved lists.
         int ind = 0;
-        foreach (GameObject _List in HatListDump)
+        foreach (GameObject hatObject in HatListDump)
         {
-            HatList.Add(_List);
-            Hat hatClass = _List.GetComponent<Hat>();
+            HatList.Add(hatObject);
+            Hat hatClass = hatObject.GetComponent<Hat>();
             hatClass.myIndex = ind;
             HatListClass.Add(hatClass);
             ind++;
@@ -92,52 +92,52 @@ public class hatController : MonoBehaviour {
     //This handles the random loot.
     public GameObject GetRandomHat()
     {
-        List<int> Hatlist = new List<int>();
+        List<int> candidates = new List<int>();
 
         int c = 0;
 
-        foreach (GameObject Hatz in HatList)
+        foreach (GameObject hatObject in HatList)
         {
-            Hat H = Hatz.GetComponent<Hat>();
+            Hat H = hatObject.GetComponent<Hat>();
             //If hat isnt bought will be put in list
             if (H.Bought == false)
             {
                 if (H.chance > 0)
                 {
                     // Only unowned hats with a chance above zero can be drawn.
-                    Hatlist.Add(c);
+                    candidates.Add(c);
                 }
             }
             c++;
         }
 
-        int chance = 0;
-        int randChance = 0;
+        int picked = 0;
+        int totalWeight = 0;
 
 
-        if (Hatlist.Count > 0)
+        if (candidates.Count > 0)
         {
            
-            for (int i = 0;i < Hatlist.Count; i++)
+            for (int i = 0;i < candidates.Count; i++)
             {
             // Weights are chance*100 as integers; chances 0.5 and 0.25 give a total of 75 and a
             // roll in 0..74.
-            randChance = randChance + System.Convert.ToInt32( HatListClass[Hatlist[i]].chance *100);
+            totalWeight = totalWeight + System.Convert.ToInt32( HatListClass[candidates[i]].chance *100);
             }
-            int number = Random.Range(0, randChance);
+            int number = Random.Range(0, totalWeight);
             
             // From the last hat down, each hat's weight is taken off the total first, so a roll
             // lands on the hat whose band holds it: with 50 and 25, 50..74 gives the second hat.
-            for (int i = Hatlist.Count-1; i >= 0; i--)
+            for (int i = candidates.Count-1; i >= 0; i--)
             {
-                randChance = randChance - System.Convert.ToInt32( HatListClass[Hatlist[i]].chance *100);
-                if (randChance <= number)
+                totalWeight = totalWeight - System.Convert.ToInt32( HatListClass[candidates[i]].chance *100);
+                if (totalWeight <= number)
                 {
-                    chance = i;
+                    picked = i;
                     break;
                 }
             }
-            return (HatList[Hatlist[chance]]);
+            return (HatList[candidates[picked]]);
         }
 
         return null;

@@ -231,9 +231,9 @@ public class slotMachineController : MonoBehaviour
                 gameControllerScript.Money = money;
                 gameControllerScript.GlobalSave_Money.myMoney = gameControllerScript.Money;
 
-                SaveLoadMoney MoneySAve = new SaveLoadMoney();
+                SaveLoadMoney MoneySave = new SaveLoadMoney();
                 // Deducted money is saved immediately, before the reels stop.
-                MoneySAve.Save("savem.xml", gameControllerScript.GlobalSave_Money);
+                MoneySave.Save("savem.xml", gameControllerScript.GlobalSave_Money);
                 
                 stageBefore = stage;
                 Audio.PlayOneShot(Spin);
